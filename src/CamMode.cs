@@ -1,0 +1,4 @@
+/*
+ * What the CameraManager does each frame.
+ */
+public enum CamMode { FollowTarget, RotateAround, Basic }

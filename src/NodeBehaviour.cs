@@ -1,0 +1,7 @@
+/*
+ * How a DataNode is drawn: its main style.
+ */
+public class NodeBehaviour
+{
+    public Style MainStyle = new Style();
+}
