@@ -55,12 +55,13 @@ public class CameraManager : MonoBehaviour
         GoTo(follow_Position, Quaternion.LookRotation(follow_LookPosition - follow_Position), pImmediate, CamMode.FollowTarget);
     }
 
-    /// <summary>Flies to the pose (pImmediate: arrives on the next frame) and then sets pMode; a camera already there arrives at once.</summary>
+    /// <summary>Flies to the pose (pImmediate: arrives on the next frame) and then sets pMode; a camera already there stops any flight and arrives at once.</summary>
     public void GoTo(Vector3 pPos, Quaternion pRot, bool pImmediate, CamMode pMode)
     {
         if (transform.position == pPos && Quaternion.Dot(transform.rotation, pRot) > 0.99999f)
         {
             Mode = pMode;
+            alignmentCompleted = true;
             return;
         }
         fromPos = transform.position;

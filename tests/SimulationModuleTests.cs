@@ -170,7 +170,7 @@ public class SimulationModuleTests
     }
 
     [Fact]
-    public void UnsetTrack_StopsAndHidesEverything_EvenBeforePlay()
+    public void UnsetTrack_StopsAndHidesEverything_EvenDuringAlignment()
     {
         App app = new App();
         app.PlayAligned();
@@ -183,9 +183,13 @@ public class SimulationModuleTests
 
         app.Frames(55);
         app.Sim.SetTrack(app.Node);
-        app.Sim.UnsetTrack(app.Node);
-        Assert.Equal(Track.Mode.UNSELECTED, app.Track.CurrentMode);
-        Assert.True(app.Cam.alignmentCompleted); // the camera stays where it is
+        app.Click(b => b.PlayButton);
+        Vector3 cam = app.Cam.GetPos();
+        app.Sim.UnsetTrack(app.Node); // during the camera's alignment
+        Assert.True(app.Sim.walker == null);
+        Assert.True(app.Cam.alignmentCompleted);
+        app.Frames(5);
+        Assert.Equal(cam, app.Cam.GetPos()); // the camera stays where it is
     }
 
     [Fact]
