@@ -44,5 +44,6 @@ public class RulesTests
         EngineHost.RunFrames(1, 0.02f);
         Assert.True(cam.alignmentCompleted);
         Assert.Equal(Vector3.zero, cam.GetPos());
+        Assert.Equal(CamMode.FollowTarget, cam.Mode);
     }
 }
