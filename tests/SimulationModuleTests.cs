@@ -1,3 +1,4 @@
+using System;
 using System.Collections.Generic;
 using System.IO;
 using UnityEngine;
@@ -78,6 +79,9 @@ public class SimulationModuleTests
     public void Stop_ResetsTripAndFliesCameraBack_AndPlaybackStopsByItselfPastTheEnd()
     {
         App app = new App();
+        TextWriter console = Console.Out;
+        StringWriter log = new StringWriter();
+        Console.SetOut(log);
         Vector3 pose = app.Cam.GetPos();
         app.PlayAligned();
         app.Click(b => b.StopButton);
@@ -92,8 +96,10 @@ public class SimulationModuleTests
         app.PlayAligned();
         app.Sim.SetProgression(1f);
         app.Frames(4);
+        Console.SetOut(console);
         Assert.False(app.Sim.isPlaying);
         Assert.Equal(0f, Covered(app));
+        Assert.Contains("simulation 2 of tracks/climb", log.ToString());
     }
 
     [Fact]
