@@ -1,7 +1,8 @@
 /*
  * The start of the application: Awake creates the camera manager, the coordinate system, the world
- * manager, the canvas, the menu manager and the modules; Start runs each module's Setup in turn
- * and sets it active.
+ * manager, the canvas, the menu manager and the modules; Start runs each module's Setup in turn,
+ * then sets it inactive: a module waits for its data (the simulation modules switch themselves on
+ * in SetTrack).
  */
 using System.Collections;
 using System.Collections.Generic;
@@ -52,7 +53,7 @@ public class BaseApplication : MonoBehaviour
         foreach (IModule module in modules)
         {
             yield return module.Setup(null, null, Language);
-            module.SetMode(ModuleModes.active);
+            module.SetMode(ModuleModes.inactive);
         }
     }
 }

@@ -20,7 +20,6 @@ public class Carto2DModule : MonoBehaviour, IModule
 
     public bool SetMode(int pMode)
     {
-        lToggle.gameObject.SetActive(pMode == ModuleModes.active);
         return true;
     }
 

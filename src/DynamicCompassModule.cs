@@ -26,7 +26,6 @@ public class DynamicCompassModule : MonoBehaviour, IModule
 
     public bool SetMode(int pMode)
     {
-        bar.gameObject.SetActive(pMode == ModuleModes.active);
         return true;
     }
 
