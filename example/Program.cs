@@ -24,7 +24,8 @@ BaseApplication.GetModule(out SimulationModuleV2 v2);
 v2.simulationEnded += (sender, e) => Console.WriteLine("simulationEnded");
 float totalMeters = new TrackUtils(points).TotalLength / app.CoordSystem.Scale;
 bool useV2 = false, loaded = false;
-Button PanelButton(Func<SimuButtons, Button> pick) => pick(sim.mProfil.simuButtons);
+SimuButtons buttons = sim.mProfil.simuButtons;
+EventTrigger slider = sim.sliderScript.GetComponent<EventTrigger>();
 string Caption(Transform t) => t.GetComponent<Text>().text;
 
 string line;
@@ -34,14 +35,13 @@ while ((line = Console.ReadLine()) != null)
     if (words.Length == 0)
         continue;
     float arg = words.Length > 1 && float.TryParse(words[1], out float value) ? value : 0f;
-    EventTrigger slider = sim.sliderScript.GetComponent<EventTrigger>();
     switch (words[0])
     {
         case "select": if (useV2) v2.SetTrack(node); else sim.SetTrack(node); loaded = true; break;
         case "descending": sim.SetTrack(node, null, true); loaded = true; break;
-        case "play": if (useV2) v2.Play(); else PanelButton(b => b.PlayButton).OnPointerClick(null); break;
-        case "pause": if (useV2) v2.Pause(); else PanelButton(b => b.PauseButton).OnPointerClick(null); break;
-        case "stop": if (useV2) v2.Stop(); else PanelButton(b => b.StopButton).OnPointerClick(null); break;
+        case "play": if (useV2) v2.Play(); else buttons.PlayButton.OnPointerClick(null); break;
+        case "pause": if (useV2) v2.Pause(); else buttons.PauseButton.OnPointerClick(null); break;
+        case "stop": if (useV2) v2.Stop(); else buttons.StopButton.OnPointerClick(null); break;
         case "speed": sim.mProfil.SpeedButton.OnPointerClick(null); break;
         case "drag": slider.OnPointerDown(null); slider.GetComponent<Slider>().value = arg; break;
         case "release": slider.OnPointerUp(null); break;
@@ -63,6 +63,6 @@ while ((line = Console.ReadLine()) != null)
         Console.WriteLine($"fraction {sim.GetCoveredDistanceInMeters() / totalMeters:0.000} covered {sim.GetCoveredDistanceInMeters():0}m "
             + $"altitude {sim.GetTargetAltitudeInMeters():0}m speed \"{Caption(sim.mProfil.SpeedButton.transform.GetChild(0))}\" "
             + $"slider \"{Caption(sim.mProfil.transform.GetChild(0))}\" \"{Caption(sim.mProfil.transform.GetChild(1))}\" "
-            + $"camera {app.CameraMgr.Mode} playing {sim.isPlaying} play/pause/stop {PanelButton(b => b.PlayButton).interactable}/"
-            + $"{PanelButton(b => b.PauseButton).interactable}/{PanelButton(b => b.StopButton).interactable} panel {sim.mProfil.gameObject.activeSelf}");
+            + $"camera {app.CameraMgr.Mode} playing {sim.isPlaying} play/pause/stop {buttons.PlayButton.interactable}/"
+            + $"{buttons.PauseButton.interactable}/{buttons.StopButton.interactable} panel {sim.mProfil.gameObject.activeSelf}");
 }
