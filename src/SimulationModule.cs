@@ -119,6 +119,8 @@ public class SimulationModule : MonoBehaviour,IModule
         if (!(data.MapObject is Track) || !((Track)data.MapObject).Simulable)
             return;
 
+        // The track loaded before is unloaded first, stopping its simulation and walker.
+        UnsetTrack(mCurrentData);
         mProfileVisibleUrl = pProfileVisibleUrl;
         DynamicCompassModule mDynamicCompassSimulation;
         if (BaseApplication.GetModule<DynamicCompassModule>(out mDynamicCompassSimulation))
@@ -409,7 +411,7 @@ public class SimulationModule : MonoBehaviour,IModule
         string path = "Arrow3D"; //arrow walker behaviour
         // A 3D object supplied by the track's style is used as the walker; otherwise the Arrow3D
         // prefab is loaded from Resources.
-        GameObject pObj = mCurrentData.Behaviour.MainStyle.Get3DObject(TrackStyle.simulationObject);
+        GameObject pObj = mCurrentData.Behaviour.MainStyle?.Get3DObject(TrackStyle.simulationObject);
         if (pObj == null)
         {
             walker = Instantiate(Resources.Load<GameObject>(path)).transform;

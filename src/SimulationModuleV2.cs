@@ -82,6 +82,9 @@ public class SimulationModuleV2 : MonoBehaviour,IModule
         if (!(data.MapObject is Track) || !((Track)data.MapObject).Simulable)
             return;
 
+        // The track loaded before is unloaded first, stopping its simulation and walker.
+        if (mCurrentData != null)
+            UnsetTrack(mCurrentData);
         mCurrentData = data;
         
         firstPlay = true;
@@ -270,7 +273,7 @@ public class SimulationModuleV2 : MonoBehaviour,IModule
             path = mCurrentData.Behaviour.MainStyle.GetString(TrackStyle.simulationObject);
         }
         // A 3D object supplied by the style still takes precedence over any path.
-        GameObject pObj = mCurrentData.Behaviour.MainStyle.Get3DObject(TrackStyle.simulationObject);
+        GameObject pObj = mCurrentData.Behaviour.MainStyle?.Get3DObject(TrackStyle.simulationObject);
         if (pObj == null)
         {
             walker = Instantiate(Resources.Load<GameObject>(path)).transform;

@@ -176,7 +176,7 @@ public class SimulationModuleTests
     }
 
     [Fact]
-    public void UnsetTrack_StopsAndHidesEverything_EvenDuringAlignment()
+    public void UnsetTrack_StopsAndHidesEverything_EvenDuringAlignment_AsDoesSelectingAnotherTrack()
     {
         App app = new App();
         app.PlayAligned();
@@ -196,6 +196,18 @@ public class SimulationModuleTests
         Assert.True(app.Cam.alignmentCompleted);
         app.Frames(5);
         Assert.Equal(cam, app.Cam.GetPos()); // the camera stays where it is
+
+        app.PlayAligned();
+        DataNode other = new DataNode { Url = "tracks/other", MapObject = new Track(App.Climb(1f)) };
+        other.Behaviour.MainStyle = null;
+        app.Base.MenuMgr.CurrentUrl = other.Url;
+        app.Sim.SetTrack(other); // while playing
+        Assert.Equal(Track.Mode.UNSELECTED, app.Track.CurrentMode);
+        Assert.True(app.Sim.walker == null);
+        app.Frames(55); // the camera flies back as on Stop
+        app.Click(b => b.PlayButton);
+        app.Frames(55);
+        Assert.True(app.Sim.isPlaying);
     }
 
     [Fact]

@@ -45,4 +45,25 @@ public class SimulationModuleV2Tests
         Assert.False(app.V2.isPlaying);
         Assert.Equal(1, ended);
     }
+
+    [Fact]
+    public void SetTrack_WhilePlayingUnloadsTheOldTrack_AndATrackWithoutMainStylePlays()
+    {
+        App app = new App();
+        app.V2.SetTrack(app.Node);
+        app.V2.Play();
+        app.Frames(3);
+        Transform oldWalker = app.V2.walker;
+        DataNode other = new DataNode { Url = "tracks/other", MapObject = new Track(App.Climb(1f)) };
+        other.Behaviour.MainStyle = null;
+        app.V2.SetTrack(other);
+        Assert.Equal(Track.Mode.UNSELECTED, app.Track.CurrentMode);
+        Assert.True(oldWalker == null);
+
+        app.Frames(55); // the camera flies back as on Stop
+        app.V2.Play();
+        app.Frames(3);
+        Assert.True(app.V2.isPlaying);
+        Assert.Equal(1, app.V2.transform.childCount);
+    }
 }
