@@ -16,8 +16,8 @@ public class SliderScript : MonoBehaviour {
     void Awake()
     {
         slider = GetComponent<Slider>();
-        altitudeLabel = GameObject.Find("Altitude").gameObject.GetComponent<Text>();
-        distanceLabel = GameObject.Find("Distance").gameObject.GetComponent<Text>();
+        altitudeLabel = GameObject.Find("Altitude").GetComponent<Text>();
+        distanceLabel = GameObject.Find("Distance").GetComponent<Text>();
         hideSlider();
     }
 
