@@ -397,7 +397,7 @@ public class SimulationModule : MonoBehaviour,IModule
         walker_camera = new GameObject("walker").transform;
         // 80 meters per second at x1, converted to scene units.
         baseSpeed = 80.0f * coordSystem.Scale; // vitesse de base en m/s
-        animationFrac = 0.0f * coordSystem.Scale;
+        animationFrac = 0.0f;
         txt_speed = mProfil.SpeedButton.GetComponentInChildren<Text>();
         // Each click doubles the speed factor through SpeedButtonClick.
         mProfil.SpeedButton.onClick.AddListener(() => SpeedButtonClick());

@@ -257,8 +257,7 @@ public class SimulationModuleV2 : MonoBehaviour,IModule
         coordSystem = BaseApplication.GetInstance().CoordSystem;
         walker_camera = new GameObject("walker").transform;
         baseSpeed = 80.0f * coordSystem.Scale; // vitesse de base en m/s
-        // Multiplying 0 by the scale always gives 0.
-        animationFrac = 0.0f * coordSystem.Scale;        
+        animationFrac = 0.0f;        
         yield break;
     }
 
